@@ -130,7 +130,7 @@ public class GraphABC_implementation______
     _MainForm.KeyDown += new System.Windows.Forms.KeyEventHandler(ReadlnTextBoxKeyDown);
     _MainForm.Controls.Add(IOPanel);
     MainGraphics = System.Drawing.Graphics.FromHwnd(GraphControl.Handle);
-    if (!(System.Environment.OSVersion.Version.Major < 6)) GraphABC_implementation______.SetProcessDPIAware();
+    if ((System.Environment.OSVersion.Platform == System.PlatformID.Win32NT) & !(System.Environment.OSVersion.Version.Major < 6)) GraphABC_implementation______.SetProcessDPIAware();
     InitBMP();
   }
   
@@ -252,5 +252,9 @@ namespace GraphABC_implementation______
 public class ModuleMarkerAttribute : System.Attribute
 {
 }
+
+public delegate void PanelHideAction();
+
+public delegate void PanelHideKeyAction();
 
 }

@@ -45,6 +45,8 @@ namespace shipinsea
     public static GraphABC.Picture UfoPicture;
     public static GraphABC.Picture bomb;
     public static GraphABC.Picture blast;
+    public static PlaneCollection Planes;
+    public static SpeedCollection PlaneSpeeds;
     /// <summary>
     /// 37 and 39 are the Windows left and right arrow key codes, and 32 is the space bar. Presses
     /// are ignored once ShipHP is below 0.
@@ -406,6 +408,13 @@ namespace shipinsea
       if ((object)Planes == null) Planes = new PlaneCollection();
       if ((object)PlaneSpeeds == null) PlaneSpeeds = new SpeedCollection();
     }
+    
+    public static void Main()
+    {
+      EnsureInitialized();
+      EnsurePlaneArrays();
+      RunGame();
+    }
   }
   
 }
@@ -415,8 +424,13 @@ namespace shipinsea
   {
   }
 
+  // Nested, so that shipinsea.PlaneCollection inside this namespace names a type of class shipinsea.
+  public partial class shipinsea
+  {
   public sealed partial class PlaneCollection : System.Collections.IEnumerable, System.Collections.Generic.IEnumerable<shipinsea.Plane>
   {
+    public shipinsea.Plane[] NullBasedArray;
+    
     /// <summary>
     /// Holds ten entries, each set up by __Init. Access through get_val and set_val is 1-based.
     /// </summary>
@@ -500,6 +514,8 @@ namespace shipinsea
   
   public sealed partial class SpeedCollection : System.Collections.IEnumerable, System.Collections.Generic.IEnumerable<System.Int32>
   {
+    public System.Int32[] NullBasedArray;
+    
     /// <summary>
     /// Ten speeds, all 0 until set.
     /// </summary>
@@ -564,6 +580,7 @@ namespace shipinsea
       return false;
     }
     
+  }
   }
   
 }
