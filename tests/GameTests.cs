@@ -145,7 +145,7 @@ namespace tests
     [Xunit.Fact]
     public void TheButtonChoosesTheDifficulty()
     {
-      Submit("3", () => Impl.EnterButton.Invoke(new System.Windows.Forms.MethodInvoker(Impl.EnterButton.PerformClick)));
+      Submit("3", () => Impl.GraphControl.Invoke(new System.Windows.Forms.MethodInvoker(Impl.EnterButton.PerformClick)));
       WaitFor(RoundRunning);
       Xunit.Assert.Equal(1, Game.bombDY);
       Xunit.Assert.Equal(15, Game.blastSL);

@@ -7,13 +7,16 @@ namespace GraphABC
   public class IOGraphABCSystem : PABCSystem.IOSystem
   {
     /// <summary>
-    /// EnterButtonClick and ReadlnTextBoxKeyDown fill readbuffer before they resume the thread.
+    /// EnterButtonClick and ReadlnTextBoxKeyDown fill readbuffer before they resume the thread. The
+    /// panel is shown through GraphControl, whose handle InitForm makes on the form's thread. The
+    /// form's own handle may come later, and Mono runs an Invoke on a control with no handle on the
+    /// calling thread.
     /// </summary>
     private void WaitForLine()
     {
       while (GraphABC_implementation______.GraphABC_implementation______.readbuffer.Length == 0)
       {
-        GraphABC.MainForm().Invoke(new System.Windows.Forms.MethodInvoker(GraphABC_implementation______.GraphABC_implementation______.SetIOPanelVisible));
+        GraphABC_implementation______.GraphABC_implementation______.GraphControl.Invoke(new System.Windows.Forms.MethodInvoker(GraphABC_implementation______.GraphABC_implementation______.SetIOPanelVisible));
         GraphABC_implementation______.GraphABC_implementation______.MainThread.Suspend();
       }
     }
