@@ -36,6 +36,7 @@ public class GraphABC_implementation______
     System.Threading.Monitor.Enter((object)GraphControl);
     System.Drawing.Drawing2D.SmoothingMode tempSmoothingMode = GraphABC_implementation______.MainGraphics.SmoothingMode;
     System.Drawing.Drawing2D.Matrix tempMatrix = GraphABC_implementation______.MainGraphics.Transform;
+    GraphABC_implementation______.MainGraphics.Dispose();
     GraphABC_implementation______.MainGraphics = System.Drawing.Graphics.FromHwnd(GraphABC_implementation______.GraphControl.Handle);
     GraphABC_implementation______.MainGraphics.Transform = tempMatrix;
     GraphABC_implementation______.MainGraphics.SmoothingMode = tempSmoothingMode;

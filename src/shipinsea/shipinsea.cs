@@ -25,13 +25,13 @@ namespace shipinsea
     public static System.Int32 space;
     public static System.Int32 bombY;
     public static System.Int32 bombX;
-    public static System.Int32 bombDY;
+    public static System.Int32 bombDY = 2;
     /// <summary>
     /// 2 while a wreck is sinking, set to 1 once that stops.
     /// </summary>
     public static System.Int32 kill;
     public static System.Int32 blastCD;
-    public static System.Int32 blastSL;
+    public static System.Int32 blastSL = 25;
     public static System.Int32 blastX;
     public static System.Int32 blastY;
     /// <summary>
@@ -123,7 +123,8 @@ namespace shipinsea
         // Drops the rest of the input line after the number.
         PABCSystem.PABCSystem.Readln();
         // Harder levels drop the bomb slower (bombDY) and let the saucer fire sooner (blastSL is
-        // the cooldown in frames). Any other input leaves both values as they were.
+        // the cooldown in frames). Any other input leaves both values as they were, the normal ones
+        // before a first choice.
         switch (Difficulty)
         {
           case 1: 
@@ -274,7 +275,7 @@ namespace shipinsea
           }
           
           // The wreck sinks 5 pixels per frame from the spot where the entry was sunk.
-          if ((Planes.NullBasedArray[6].y != 500) & (kill == 2))
+          if ((Planes.NullBasedArray[6].y < 500) & (kill == 2))
           {
             Planes.NullBasedArray[6].y = Planes.NullBasedArray[6].y + 5;
             Planes.NullBasedArray[6].pic.Draw(Planes.NullBasedArray[6].x, Planes.NullBasedArray[6].y);
