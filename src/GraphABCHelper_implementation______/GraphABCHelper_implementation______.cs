@@ -2,10 +2,11 @@ namespace GraphABCHelper_implementation______
 {
   public class GraphABCHelper_implementation______
   {
+    /// <summary>
+    /// Has nothing to do: GraphABC's InitForm makes the text brush and the line pen.
+    /// </summary>
     public static void __InitModule()
     {
-      GraphABCHelper.GraphABCHelper._CurrentTextBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
-      GraphABCHelper.GraphABCHelper._ColorLinePen = new System.Drawing.Pen(System.Drawing.Color.Black);
     }
   }
 }
