@@ -145,7 +145,7 @@ public class GraphABC_implementation______
     if (!IOPanel.Visible)
     return;
     readbuffer = InputBox.Text + System.Environment.NewLine;
-    GraphABC_implementation______.IOPanel.Invoke(new PanelHideAction(SetIOPanelInVisible));
+    GraphABC_implementation______.IOPanel.Invoke(new System.Windows.Forms.MethodInvoker(SetIOPanelInVisible));
     GraphABC_implementation______.MainThread.Resume();
   }
   
@@ -170,7 +170,7 @@ public class GraphABC_implementation______
     if (e.KeyCode == System.Windows.Forms.Keys.Return)
     {
       readbuffer = InputBox.Text + System.Environment.NewLine;
-      IOPanel.Invoke(new PanelHideKeyAction(SetIOPanelInVisible));
+      IOPanel.Invoke(new System.Windows.Forms.MethodInvoker(SetIOPanelInVisible));
       MainThread.Resume();
     }
     
@@ -253,9 +253,5 @@ namespace GraphABC_implementation______
 public class ModuleMarkerAttribute : System.Attribute
 {
 }
-
-public delegate void PanelHideAction();
-
-public delegate void PanelHideKeyAction();
 
 }
