@@ -33,14 +33,14 @@ public class GraphABC_implementation______
   {
     // The swap happens under the GraphControl lock, so code that draws under the same lock never
     // sees MainGraphics half set up.
-    System.Threading.Monitor.Enter((object)GraphControl);
+    System.Threading.Monitor.Enter(GraphControl);
     System.Drawing.Drawing2D.SmoothingMode tempSmoothingMode = GraphABC_implementation______.MainGraphics.SmoothingMode;
     System.Drawing.Drawing2D.Matrix tempMatrix = GraphABC_implementation______.MainGraphics.Transform;
     GraphABC_implementation______.MainGraphics.Dispose();
     GraphABC_implementation______.MainGraphics = System.Drawing.Graphics.FromHwnd(GraphABC_implementation______.GraphControl.Handle);
     GraphABC_implementation______.MainGraphics.Transform = tempMatrix;
     GraphABC_implementation______.MainGraphics.SmoothingMode = tempSmoothingMode;
-    System.Threading.Monitor.Exit((object)GraphControl);
+    System.Threading.Monitor.Exit(GraphControl);
   }
   
   public static GraphABC.GraphABCWindow _Window = new GraphABC.GraphABCWindow();

@@ -20,7 +20,7 @@ namespace shipinsea
       
       public static System.Boolean op_Inequality(shipinsea.Plane a, shipinsea.Plane b)
       {
-        return (a.x != b.x) | (a.y != b.y) | (a.hp != b.hp) | ((object)a.pic != (object)b.pic);
+        return (a.x != b.x) | (a.y != b.y) | (a.hp != b.hp) | (a.pic != b.pic);
       }
     }
   }

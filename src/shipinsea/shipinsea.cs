@@ -406,8 +406,8 @@ namespace shipinsea
     /// </summary>
     public static void EnsurePlaneArrays()
     {
-      if ((object)Planes == null) Planes = new PlaneCollection();
-      if ((object)PlaneSpeeds == null) PlaneSpeeds = new SpeedCollection();
+      if (Planes == null) Planes = new PlaneCollection();
+      if (PlaneSpeeds == null) PlaneSpeeds = new SpeedCollection();
     }
     
     public static void Main()
