@@ -78,12 +78,11 @@ namespace shipinsea
     {
       System.Int32 __result=0;
       System.Int32 index = 1;
-      System.Int32 _to1 = 6;
-      if (!(index > _to1))
+      if (!(index > 6))
       while (true)
       {
         if ((((bombX + 15) < (Planes.NullBasedArray[index - 1].x + 120)) & ((bombX + 25) > Planes.NullBasedArray[index - 1].x)) & (((bombY + 24) < (Planes.NullBasedArray[index - 1].y + 8)) & ((bombY + 25) > (Planes.NullBasedArray[index - 1].y + 4)))) __result = index;
-        if (index >= _to1)
+        if (index >= 6)
         break;
         index++;
       }
@@ -165,21 +164,19 @@ namespace shipinsea
         ShipHP = 5;
         GameOver = 0;
         space = 0;
-        System.Int32 _to2 = 6;
         PlaneIndex = 1;
-        if (!(PlaneIndex > _to2))
+        if (!(PlaneIndex > 6))
         while (true)
         {
           // Speeds range from 2 to 8 pixels per frame, because Random(n) gives 0 to n-1.
           PlaneSpeeds.NullBasedArray[PlaneIndex - 1] = PABCSystem.PABCSystem.Random(7) + 2;
-          if (PlaneIndex >= _to2)
+          if (PlaneIndex >= 6)
           break;
           PlaneIndex++;
         }
         
-        System.Int32 _to3 = 6;
         PlaneIndex = 1;
-        if (!(PlaneIndex > _to3))
+        if (!(PlaneIndex > 6))
         while (true)
         {
           Planes.NullBasedArray[PlaneIndex - 1].pic = new GraphABC.Picture("img/pl1r.png");
@@ -188,7 +185,7 @@ namespace shipinsea
           Planes.NullBasedArray[PlaneIndex - 1].x = PABCSystem.PABCSystem.Random(581);
           Planes.NullBasedArray[PlaneIndex - 1].y = PABCSystem.PABCSystem.Random(68) + 400;
           Planes.NullBasedArray[PlaneIndex - 1].hp = PABCSystem.PABCSystem.Random(3) + 1;
-          if (PlaneIndex >= _to3)
+          if (PlaneIndex >= 6)
           break;
           PlaneIndex++;
         }
@@ -225,9 +222,8 @@ namespace shipinsea
           if (ShipX > 560) ShipX = 560;
           GraphABC.GraphABC.SetFontColor(System.Drawing.Color.Yellow);
           GraphABC.GraphABC.SetBrushStyle(GraphABC.BrushStyleType.bsClear);
-          System.Int32 _to4 = 6;
           PlaneIndex = 1;
-          if (!(PlaneIndex > _to4))
+          if (!(PlaneIndex > 6))
           while (true)
           {
             Planes.NullBasedArray[PlaneIndex - 1].x = Planes.NullBasedArray[PlaneIndex - 1].x + PlaneSpeeds.NullBasedArray[PlaneIndex - 1];
@@ -269,7 +265,7 @@ namespace shipinsea
               GameOver++;
             }
             
-            if (PlaneIndex >= _to4)
+            if (PlaneIndex >= 6)
             break;
             PlaneIndex++;
           }
@@ -438,13 +434,12 @@ namespace shipinsea
     public PlaneCollection()
     {
       NullBasedArray = new shipinsea.Plane[10];
-      System.Int32 _to1 = 10;
       System.Int32 i = 0;
-      if (!(i >= _to1))
+      if (!(i >= 10))
       while (true)
       {
         NullBasedArray[i].__Init();
-        if (i >= _to1 - 1)
+        if (i >= 10 - 1)
         break;
         i++;
       }
