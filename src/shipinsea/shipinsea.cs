@@ -76,18 +76,18 @@ namespace shipinsea
     /// </summary>
     public static System.Int32 checkPL()
     {
-      System.Int32 __result=0;
+      System.Int32 result = 0;
       System.Int32 index = 1;
       if (!(index > 6))
       while (true)
       {
-        if ((((bombX + 15) < (Planes.NullBasedArray[index - 1].x + 120)) & ((bombX + 25) > Planes.NullBasedArray[index - 1].x)) & (((bombY + 24) < (Planes.NullBasedArray[index - 1].y + 8)) & ((bombY + 25) > (Planes.NullBasedArray[index - 1].y + 4)))) __result = index;
+        if ((((bombX + 15) < (Planes.NullBasedArray[index - 1].x + 120)) & ((bombX + 25) > Planes.NullBasedArray[index - 1].x)) & (((bombY + 24) < (Planes.NullBasedArray[index - 1].y + 8)) & ((bombY + 25) > (Planes.NullBasedArray[index - 1].y + 4)))) result = index;
         if (index >= 6)
         break;
         index++;
       }
       
-      return __result;
+      return result;
     }
     
     /// <summary>
@@ -96,9 +96,9 @@ namespace shipinsea
     /// </summary>
     public static System.Int32 checkESM()
     {
-      System.Int32 __result=0;
-      if ((((blastX < (ShipX + 140)) & ((blastX + 5) > ShipX)) & (blastY < (ShipY + 50))) & ((blastY + 10) > ShipY)) __result = 1;
-      return __result;
+      System.Int32 result = 0;
+      if ((((blastX < (ShipX + 140)) & ((blastX + 5) > ShipX)) & (blastY < (ShipY + 50))) & ((blastY + 10) > ShipY)) result = 1;
+      return result;
     }
     
     /// <summary>
