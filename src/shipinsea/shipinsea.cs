@@ -456,15 +456,15 @@ namespace shipinsea
       return res;
     }
     
-    internal shipinsea.Plane get_val(System.Int32 param)
+    internal shipinsea.Plane get_val(System.Int32 index)
     {
-      // A param from 1 to 10 maps to index 0 to 9. Other values throw IndexOutOfRangeException.
-      return NullBasedArray[param - 1];
+      // An index from 1 to 10 maps to 0 to 9. Other values throw IndexOutOfRangeException.
+      return NullBasedArray[index - 1];
     }
     
-    internal void set_val(System.Int32 left, shipinsea.Plane right)
+    internal void set_val(System.Int32 index, shipinsea.Plane value)
     {
-      NullBasedArray[left - 1] = right;
+      NullBasedArray[index - 1] = value;
     }
     
     System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
@@ -528,15 +528,15 @@ namespace shipinsea
     /// 1-based, so this[1] is NullBasedArray[0].
     /// </summary>
     [System.Runtime.CompilerServices.IndexerName("index")]
-    internal System.Int32 this[System.Int32 param]
+    internal System.Int32 this[System.Int32 index]
     {
       get
       {
-        return NullBasedArray[param - 1];
+        return NullBasedArray[index - 1];
       }
       set
       {
-        NullBasedArray[param - 1] = value;
+        NullBasedArray[index - 1] = value;
       }
     }
     
