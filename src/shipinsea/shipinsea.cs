@@ -48,14 +48,13 @@ namespace shipinsea
     public static PlaneCollection Planes;
     public static SpeedCollection PlaneSpeeds;
     /// <summary>
-    /// 37 and 39 are the Windows left and right arrow key codes, and 32 is the space bar. Presses
-    /// are ignored once ShipHP is below 0.
+    /// Presses are ignored once ShipHP is below 0.
     /// </summary>
     public static void KeyDown(System.Int32 Key)
     {
-      if ((Key == 37) & (ShipHP >= 0)) left = 1;
-      if ((Key == 39) & (ShipHP >= 0)) right = 1;
-      if ((Key == 32) & (ShipHP >= 0)) space = 1;
+      if ((Key == (System.Int32)System.Windows.Forms.Keys.Left) & (ShipHP >= 0)) left = 1;
+      if ((Key == (System.Int32)System.Windows.Forms.Keys.Right) & (ShipHP >= 0)) right = 1;
+      if ((Key == (System.Int32)System.Windows.Forms.Keys.Space) & (ShipHP >= 0)) space = 1;
     }
     
     /// <summary>
@@ -64,8 +63,8 @@ namespace shipinsea
     /// </summary>
     public static void KeyUp(System.Int32 Key)
     {
-      if (Key == 37) left = 0;
-      if (Key == 39) right = 0;
+      if (Key == (System.Int32)System.Windows.Forms.Keys.Left) left = 0;
+      if (Key == (System.Int32)System.Windows.Forms.Keys.Right) right = 0;
     }
     
     /// <summary>
