@@ -19,7 +19,7 @@ public class GraphABC_implementation______
   /// Filled with the typed text plus a newline, so a line-based read finds the end of the line.
   /// </summary>
   public static System.String readbuffer = "";
-  public static void ChangeFormClientSize(System.Int32 w , System.Int32 h )
+  public static void ChangeFormClientSize(System.Int32 w, System.Int32 h)
   {
     GraphABC.GraphABC.MainForm().ClientSize = new System.Drawing.Size(w, h);
     ResizeHelper();
@@ -140,7 +140,7 @@ public class GraphABC_implementation______
   /// resumes, so the line is ready when that thread continues. The panel is hidden through Invoke
   /// because controls must be changed on their own thread.
   /// </summary>
-  public static void EnterButtonClick(System.Object Sender , System.EventArgs e )
+  public static void EnterButtonClick(System.Object Sender, System.EventArgs e)
   {
     if (!IOPanel.Visible)
     return;
@@ -163,7 +163,7 @@ public class GraphABC_implementation______
   /// <summary>
   /// Only acts while the panel is shown, so key presses during play never touch readbuffer.
   /// </summary>
-  public static void ReadlnTextBoxKeyDown(System.Object Sender , System.Windows.Forms.KeyEventArgs e )
+  public static void ReadlnTextBoxKeyDown(System.Object Sender, System.Windows.Forms.KeyEventArgs e)
   {
     if (!IOPanel.Visible)
     return;
@@ -200,11 +200,11 @@ public class GraphABC_implementation______
   /// </summary>
   public static void NextLine()
   {
-    writecoords .X = 1;
-    writecoords .Y = writecoords .Y + (GraphABC.GraphABC.TextHeight("a") - 1);
-    if (writecoords .Y > GraphABC.GraphABC.Window().Height) 
+    writecoords.X = 1;
+    writecoords.Y = writecoords.Y + (GraphABC.GraphABC.TextHeight("a") - 1);
+    if (writecoords.Y > GraphABC.GraphABC.Window().Height) 
     {
-      writecoords .Y = 1;
+      writecoords.Y = 1;
     }
     
   }
@@ -220,23 +220,23 @@ public class GraphABC_implementation______
     GraphABC.GraphABC.MainForm().ActiveControl = InputBox;
   }
   
-  public static void ChangeFormPos(System.Int32 l , System.Int32 t )
+  public static void ChangeFormPos(System.Int32 l, System.Int32 t)
   {
     GraphABC.GraphABC.MainForm().Left = l;
     GraphABC.GraphABC.MainForm().Top = t;
   }
   
-  public static void ChangeFormTitle(System.String s )
+  public static void ChangeFormTitle(System.String s)
   {
     GraphABC.GraphABC.MainForm().Text = s;
   }
   
-  public static void SetMaximizeBoxInternal(System.Boolean b )
+  public static void SetMaximizeBoxInternal(System.Boolean b)
   {
     GraphABC.GraphABC.MainForm().MaximizeBox = b;
   }
   
-  public static void SetBorderStyleInternal(System.Windows.Forms.FormBorderStyle st )
+  public static void SetBorderStyleInternal(System.Windows.Forms.FormBorderStyle st)
   {
     GraphABC.GraphABC.MainForm().FormBorderStyle = st;
   }

@@ -260,7 +260,7 @@ namespace shipinsea
               Planes.NullBasedArray[6].y = Planes.NullBasedArray[PlaneIndex - 1].y;
               Planes.NullBasedArray[PlaneIndex - 1].y = 0;
               kill = 2;
-              Planes.NullBasedArray[PlaneIndex - 1].hp = - 1;
+              Planes.NullBasedArray[PlaneIndex - 1].hp = -1;
               GameOver++;
             }
             
@@ -280,7 +280,7 @@ namespace shipinsea
           UfoX += UfoDX;
           // Besides turning at the edges, the saucer reverses on one value out of 100, a 1-in-100
           // chance each frame.
-          if ((UfoX < 5) | (UfoX > 620) | (PABCSystem.PABCSystem.Random(100) == 28)) UfoDX =  - UfoDX;
+          if ((UfoX < 5) | (UfoX > 620) | (PABCSystem.PABCSystem.Random(100) == 28)) UfoDX = -UfoDX;
           UfoPicture.Draw(UfoX, 5);
           // During cooldown blastY is 80, outside checkESM's range, so only a falling shot costs
           // hit points. The same overlap resets the shot just below, so one shot costs at most one
